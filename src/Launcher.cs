@@ -75,9 +75,12 @@ namespace Launcher
                 Assembly refassy = null;
                 try
                 {
-                    // LoadFile needs a full path. A null, relative or missing OptionsAssembly is
-                    // ignored, and only the base options class is used.
-                    refassy = Assembly.LoadFile(launcher.OptionsAssembly);
+                    // LoadFile needs a full path, so a relative OptionsAssembly is resolved against
+                    // the application folder. A null or missing one is ignored, and only the base
+                    // options class is used.
+                    refassy = Assembly.LoadFile((!Path.IsPathRooted(launcher.OptionsAssembly))
+                        ? Path.Combine(Application.StartupPath, launcher.OptionsAssembly)
+                        : launcher.OptionsAssembly);
                 }
                 catch (Exception) { }
                 // Options live in "<Documents>\GameTitle\options.xml". The assembly's types are

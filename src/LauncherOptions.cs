@@ -111,9 +111,10 @@ namespace Launcher
             bool success = false;
             try
             {
-                // The runtime type is used so that properties of a derived options class are
-                // written as well.
-                XmlSerializer writer = new XmlSerializer(this.GetType());
+                // The runtime type is an extra type of the base, so that a derived options class
+                // is written with all its properties as <LauncherOptions xsi:type="...">, which
+                // Load reads back.
+                XmlSerializer writer = new XmlSerializer(typeof(LauncherOptions), new Type[] { this.GetType() });
                 // Uses the same path rule as Load. The folder is created by Load, not here, so
                 // saving into a folder that does not exist fails and returns false.
                 string path = (!Path.IsPathRooted(filename))
