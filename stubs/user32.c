@@ -1,0 +1,63 @@
+/* Stand-in for the Windows display API (user32.dll), built as libuser32.so; not part of the
+ * launcher. Its EnumDisplaySettings answers from the X server that DISPLAY names: mode numbers
+ * run, in order, over the sizes that XRandR lists for each screen of that display. */
+#include <X11/Xlib.h>
+#include <X11/extensions/Xrandr.h>
+
+/* Mirrors the field layout of LauncherOptions.DEVMODE. */
+typedef struct
+{
+    char dmDeviceName[32];
+    short dmSpecVersion;
+    short dmDriverVersion;
+    short dmSize;
+    short dmDriverExtra;
+    int dmFields;
+    int dmPositionX;
+    int dmPositionY;
+    int dmDisplayOrientation;
+    int dmDisplayFixedOutput;
+    short dmColor;
+    short dmDuplex;
+    short dmYResolution;
+    short dmTTOption;
+    short dmCollate;
+    char dmFormName[32];
+    short dmLogPixels;
+    int dmBitsPerPel;
+    int dmPelsWidth;
+    int dmPelsHeight;
+    int dmDisplayFlags;
+    int dmDisplayFrequency;
+    int dmICMMethod;
+    int dmICMIntent;
+    int dmMediaType;
+    int dmDitherType;
+    int dmReserved1;
+    int dmReserved2;
+    int dmPanningWidth;
+    int dmPanningHeight;
+} DEVMODE;
+
+int EnumDisplaySettings(const char *deviceName, int modeNum, DEVMODE *devMode)
+{
+    Display *display = XOpenDisplay(NULL);
+    int found = 0;
+    if (display == NULL)
+        return 0;
+    for (int screen = 0; screen < ScreenCount(display) && !found; screen++)
+    {
+        int count = 0;
+        XRRScreenSize *sizes = XRRSizes(display, screen, &count);
+        if (modeNum < count)
+        {
+            devMode->dmPelsWidth = sizes[modeNum].width;
+            devMode->dmPelsHeight = sizes[modeNum].height;
+            found = 1;
+        }
+        else
+            modeNum -= count;
+    }
+    XCloseDisplay(display);
+    return found;
+}
