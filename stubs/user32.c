@@ -39,10 +39,14 @@ typedef struct
     int dmPanningHeight;
 } DEVMODE;
 
+/* Kept open: an X server resets when its last client leaves, and refuses connections meanwhile. */
+static Display *display;
+
 int EnumDisplaySettings(const char *deviceName, int modeNum, DEVMODE *devMode)
 {
-    Display *display = XOpenDisplay(NULL);
     int found = 0;
+    if (display == NULL)
+        display = XOpenDisplay(NULL);
     if (display == NULL)
         return 0;
     for (int screen = 0; screen < ScreenCount(display) && !found; screen++)
@@ -58,6 +62,5 @@ int EnumDisplaySettings(const char *deviceName, int modeNum, DEVMODE *devMode)
         else
             modeNum -= count;
     }
-    XCloseDisplay(display);
     return found;
 }
