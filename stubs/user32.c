@@ -44,12 +44,11 @@ static Display *display;
 
 int EnumDisplaySettings(const char *deviceName, int modeNum, DEVMODE *devMode)
 {
-    int found = 0;
     if (display == NULL)
         display = XOpenDisplay(NULL);
     if (display == NULL)
         return 0;
-    for (int screen = 0; screen < ScreenCount(display) && !found; screen++)
+    for (int screen = 0; screen < ScreenCount(display); screen++)
     {
         int count = 0;
         XRRScreenSize *sizes = XRRSizes(display, screen, &count);
@@ -57,10 +56,9 @@ int EnumDisplaySettings(const char *deviceName, int modeNum, DEVMODE *devMode)
         {
             devMode->dmPelsWidth = sizes[modeNum].width;
             devMode->dmPelsHeight = sizes[modeNum].height;
-            found = 1;
+            return 1;
         }
-        else
-            modeNum -= count;
+        modeNum -= count;
     }
-    return found;
+    return 0;
 }
