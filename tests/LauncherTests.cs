@@ -21,17 +21,18 @@ namespace Launcher.Tests
         static readonly string GameLog = Path.Combine(Bin, "game.log");
         readonly string _dir = Path.Combine(Path.GetTempPath(), "LauncherTests-" + Guid.NewGuid().ToString("N"));
         readonly string _gameTitle = "LauncherTests-" + Guid.NewGuid().ToString("N");
+        readonly string _gameFolder;
 
         public LauncherTests()
         {
             Directory.CreateDirectory(_dir);
+            _gameFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), _gameTitle);
         }
 
         public void Dispose()
         {
             Directory.Delete(_dir, true);
-            string home = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), _gameTitle);
-            if (Directory.Exists(home)) Directory.Delete(home, true);
+            if (Directory.Exists(_gameFolder)) Directory.Delete(_gameFolder, true);
         }
 
         Launcher LoadLauncher()
@@ -83,8 +84,7 @@ namespace Launcher.Tests
             launcher.LaunchGame();
 
             Assert.True(launcher.ExistsConfigFile());
-            string config = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), _gameTitle, "config.ini");
-            Assert.Equal("false 1024x768", File.ReadAllText(config));
+            Assert.Equal("false 1024x768", File.ReadAllText(Path.Combine(_gameFolder, "config.ini")));
             AssertGameStarted(lines);
         }
 
