@@ -50,7 +50,7 @@ namespace Launcher
 
                 // Check if we have a localized version. If we don't check
                 // for the default version.
-                if (!File.Exists(localizedFilename))
+                if (!File.Exists((!Path.IsPathRooted(localizedFilename)) ? Path.Combine(Application.StartupPath, localizedFilename) : localizedFilename))
                     localizedFilename = filename;
 
                 // Relative names are resolved against the application folder, not Documents.
@@ -131,7 +131,7 @@ namespace Launcher
                     ? Path.Combine(Application.StartupPath, filename)
                     : filename;
                 // The options go to the same Documents path that Load reads them from.
-                if (_options != null) _options.Save(this.GameTitle + "\\options.xml");
+                if (_options != null) success = _options.Save(this.GameTitle + "\\options.xml");
             }
             catch (Exception e)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Launcher;
@@ -36,8 +37,9 @@ namespace Launcher
                 // Setup the launcher UI and data bindings
                 this.Text = _launcher.LauncherTitle;
                 this.propertyGridOptions.SelectedObject = _launcher.Options;
-                Icon = new Icon(_launcher.IconFilename);
-                pictureBoxBanner.Load(_launcher.BannerFilename);
+                // Relative names are resolved against the application folder, as in Launcher.
+                Icon = new Icon((!Path.IsPathRooted(_launcher.IconFilename)) ? Path.Combine(Application.StartupPath, _launcher.IconFilename) : _launcher.IconFilename);
+                pictureBoxBanner.Load((!Path.IsPathRooted(_launcher.BannerFilename)) ? Path.Combine(Application.StartupPath, _launcher.BannerFilename) : _launcher.BannerFilename);
                 // The form is widened to fit the banner but never narrowed, and the banner row is
                 // sized to the image height.
                 this.Width = Math.Max(pictureBoxBanner.Image.Width, this.Width);

@@ -312,6 +312,8 @@ namespace Launcher
                 var set = new HashSet<string>();
 
                 LauncherOptions.DEVMODE devMode = new LauncherOptions.DEVMODE();
+                // EnumDisplaySettings fails unless dmSize holds the structure's size.
+                devMode.dmSize = (short)Marshal.SizeOf(typeof(LauncherOptions.DEVMODE));
                 int i = 0;
                 // A null device name means the current display. Mode numbers start at 0, and the
                 // loop ends at the first number the call rejects.

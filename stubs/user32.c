@@ -44,6 +44,9 @@ static Display *display;
 
 int EnumDisplaySettings(const char *deviceName, int modeNum, DEVMODE *devMode)
 {
+    /* Like the real call, it needs dmSize set to the structure's size. */
+    if (devMode->dmSize != sizeof(DEVMODE))
+        return 0;
     if (display == NULL)
         display = XOpenDisplay(NULL);
     if (display == NULL)
