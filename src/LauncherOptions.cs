@@ -323,9 +323,7 @@ namespace Launcher
                     i++;
                 }
                 
-                TypeConverter.StandardValuesCollection values;
-                values = new TypeConverter.StandardValuesCollection(set.ToArray());
-                return values;
+                return new TypeConverter.StandardValuesCollection(set.ToArray());
             }
 
             /// <summary>
